@@ -1,0 +1,736 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using ZedGraph;
+using CommandLine;
+using CommandLine.Utility ;
+using System.Xml;
+using System.Xml.XPath;
+using System.Xml.Xsl;
+using System.IO ;
+using Chartz.Properties;
+
+namespace Chartz
+{
+  public partial class Form1 : Form
+  {
+        /// <summary>
+        /// Capacity of y, labels, ymIndex and each row of ym.
+        /// </summary>
+        public const int maxDataSeriesElement = 1000 ;
+        
+        /// <summary>
+        /// Reads the command line: xml names the settings file, del asks for both files to be
+        /// deleted after drawing, and seqno defaults to 1.
+        /// </summary>
+        public Form1()
+        {
+            InitializeComponent();
+
+            string[] args = Environment.GetCommandLineArgs();
+            Arguments CommandLine = new Arguments(args);
+            if (args.Length > 1)
+            {
+                lsDatabaseName = CommandLine["xml"];
+
+            }
+            else
+            {
+                // Any nonzero formStatus makes Form1_Load show a message and stop without reading
+                // files.
+                formStatus = 1; // No arguments
+            }
+ 		
+            // Derives the data file from the settings file by appending "Data" to its base name in
+            // the same folder. C:\tmp\Sales.xml gives C:\tmp\SalesData.xml, and a bare Sales.xml
+            // gives SalesData.xml. With no arguments lsDatabaseName is null, but Form1_Load stops
+            // on formStatus before this path is used.
+            if (Path.GetDirectoryName(lsDatabaseName) != "")
+            {
+               lsDataSeriesFile = Path.GetDirectoryName(lsDatabaseName) + @"\" + Path.GetFileNameWithoutExtension(lsDatabaseName) + "Data.xml";
+            }
+            else
+            {
+               lsDataSeriesFile = Path.GetFileNameWithoutExtension(lsDatabaseName) + "Data.xml";
+            }
+            // Only the option's presence is checked; its value is ignored.
+            if(CommandLine["del"] != null)
+            {
+                deleteDBFile = 1 ; // Delete DB file after created chart
+                
+            }
+            string chartSeqNo = CommandLine["seqno"] ; 
+            if(chartSeqNo != null) 
+            {
+               // A non-numeric seqno throws here in the constructor, outside any try block.
+               chartSeqno = Convert.ToInt32 (chartSeqNo.ToString().Trim() ); // Seqno of charts inside same database
+            }
+            else
+            {
+                chartSeqno = 1 ;
+            }
+            // Starts pinned on top. The pin-down image replaces the designer's PINTOP16 so the
+            // button matches TopMost from the start.
+            TopMost = true;
+            btnStickpin.Image = Resources.PINDWN16;
+        }
+
+        private string lsDatabaseName;
+        private string lsDataSeriesFile;
+        private int formStatus;
+        private int deleteDBFile; // 1:Yes
+        private int chartSeqno = 1;
+
+        chartData chartData1;
+
+    /// <summary>
+    /// Returns 0 on success and 1 on any failure, after showing the error message.
+    /// </summary>
+    private int LoadChartSetting(string pXMLFile, int pChartNo)
+    {
+            // Create the XmlDocument.
+            int lsReturn;
+            
+            try
+            {
+                    XmlDocument xmlDoc  = new XmlDocument();
+                    // With no resolver, external DTDs and entities referenced by the file are not
+                    // fetched while loading.
+                    xmlDoc.XmlResolver = null;
+
+                    xmlDoc.Load(pXMLFile);
+                    // Get list of nodes where tag is "charttitle".
+                    XmlNodeList elemList = xmlDoc.GetElementsByTagName("charttitle");
+                    XmlNodeList elemList1 = xmlDoc.GetElementsByTagName("id");
+                    XmlNodeList elemList18 = xmlDoc.GetElementsByTagName("seqno");
+                    XmlNodeList elemList2 = xmlDoc.GetElementsByTagName("chart_type");
+                    XmlNodeList elemList3 = xmlDoc.GetElementsByTagName("dataseriesno");
+                    XmlNodeList elemList4 = xmlDoc.GetElementsByTagName("xaxistitle");
+                    XmlNodeList elemList5 = xmlDoc.GetElementsByTagName("yaxistitle");
+                    XmlNodeList elemList6 = xmlDoc.GetElementsByTagName("xaxisscalemin");
+                    XmlNodeList elemList7 = xmlDoc.GetElementsByTagName("xaxisscalemax");
+                    XmlNodeList elemList8 = xmlDoc.GetElementsByTagName("xaxisscalebasetic");
+                    XmlNodeList elemList9 = xmlDoc.GetElementsByTagName("xaxistype");
+                    XmlNodeList elemList10 = xmlDoc.GetElementsByTagName("xaxismajorgridisvisible");
+                    XmlNodeList elemList11 = xmlDoc.GetElementsByTagName("yaxismajorgridisvisible");
+                    XmlNodeList elemList12 = xmlDoc.GetElementsByTagName("barfillcolor1");
+                    XmlNodeList elemList13 = xmlDoc.GetElementsByTagName("barfillcolor2");
+                    XmlNodeList elemList14 = xmlDoc.GetElementsByTagName("barfillcolor3");
+                    XmlNodeList elemList15 = xmlDoc.GetElementsByTagName("barfillcolor4");
+                    XmlNodeList elemList16 = xmlDoc.GetElementsByTagName("barfilltype");
+                    XmlNodeList elemList17 = xmlDoc.GetElementsByTagName("bar1label");
+
+                    XmlNodeList elemListB21 = xmlDoc.GetElementsByTagName("bar2label");
+                    XmlNodeList elemListB31 = xmlDoc.GetElementsByTagName("bar3label");
+                    XmlNodeList elemListB41 = xmlDoc.GetElementsByTagName("bar4label");
+                    XmlNodeList elemListB51 = xmlDoc.GetElementsByTagName("bar5label");
+                    XmlNodeList elemListB61 = xmlDoc.GetElementsByTagName("bar6label");
+
+                    XmlNodeList elemList20 = xmlDoc.GetElementsByTagName("windowwidth");
+                    XmlNodeList elemList21 = xmlDoc.GetElementsByTagName("windowheight");
+                    XmlNodeList elemList23 = xmlDoc.GetElementsByTagName("pcshowtotal");
+                    XmlNodeList elemList24 = xmlDoc.GetElementsByTagName("pibordercolor");
+                    XmlNodeList elemList25 = xmlDoc.GetElementsByTagName("piborderwidth");
+                    XmlNodeList elemList26 = xmlDoc.GetElementsByTagName("pidisplacement");
+                    XmlNodeList elemList27 = xmlDoc.GetElementsByTagName("pifillbrush");
+                    XmlNodeList elemList28 = xmlDoc.GetElementsByTagName("pifillcolor");
+                    XmlNodeList elemList30 = xmlDoc.GetElementsByTagName("pifilltype");
+                    XmlNodeList elemList31 = xmlDoc.GetElementsByTagName("pifontsize");
+                    XmlNodeList elemList32 = xmlDoc.GetElementsByTagName("piisbordervisible");
+                    XmlNodeList elemList33 = xmlDoc.GetElementsByTagName("piisvisible");
+                    XmlNodeList elemList34 = xmlDoc.GetElementsByTagName("pilabeltype");
+                    XmlNodeList elemList35 = xmlDoc.GetElementsByTagName("pipercentdecimaldigits");
+                    XmlNodeList elemList37 = xmlDoc.GetElementsByTagName("pivaluedecimaldigits");
+
+                    // Only the first element of each tag name anywhere in the file is used. A
+                    // missing tag gives a null list entry, and a non-numeric value makes Convert
+                    // throw. Either is caught below and abandons the whole load.
+                    chartData1.title = elemList[0].InnerText;
+                    chartData1.chart_type = Convert.ToInt32(elemList2[0].InnerText.Trim());
+                    chartData1.DataSeriesNo = Convert.ToInt32(elemList3[0].InnerText.Trim());
+
+                    chartData1.XAxisTitle = elemList4[0].InnerText;
+                    chartData1.YAxisTitle = elemList5[0].InnerText;
+
+                    chartData1.XAxisScaleMin = Convert.ToInt32(elemList6[0].InnerText.Trim());
+                    chartData1.XAxisScaleMax = Convert.ToInt32(elemList7[0].InnerText.Trim());
+                    chartData1.XAxisScaleBaseTic = Convert.ToInt32(elemList8[0].InnerText.Trim());
+                    chartData1.XAxisType = Convert.ToInt32(elemList9[0].InnerText.Trim());
+                    chartData1.XAxisMajorGridIsVisible = Convert.ToInt32(elemList10[0].InnerText.Trim());
+                    chartData1.YAxisMajorGridIsVisible = Convert.ToInt32(elemList11[0].InnerText.Trim());
+
+                    chartData1.BarFillColor1 = Convert.ToInt32(elemList12[0].InnerText.Trim());
+                    chartData1.BarFillColor2 = Convert.ToInt32(elemList13[0].InnerText.Trim());
+                    chartData1.BarFillColor3 = Convert.ToInt32(elemList14[0].InnerText.Trim());
+                    chartData1.BarFillType = Convert.ToInt32(elemList15[0].InnerText.Trim());
+                    chartData1.Bar1Label = elemList17[0].InnerText.Trim();
+
+                    chartData1.Bar2Label = elemListB21[0].InnerText.Trim();
+                    chartData1.Bar3Label = elemListB31[0].InnerText.Trim();
+                    chartData1.Bar4Label = elemListB41[0].InnerText.Trim();
+                    chartData1.Bar5Label = elemListB51[0].InnerText.Trim();
+                    chartData1.Bar6Label = elemListB61[0].InnerText.Trim();
+
+                    chartData1.PCShowTotal = Convert.ToInt32(elemList23[0].InnerText.Trim());
+                    chartData1.PIBorderColor = Convert.ToInt32(elemList24[0].InnerText.Trim());
+                    chartData1.PIBorderWidth = Convert.ToInt32(elemList25[0].InnerText.Trim());
+                    chartData1.PIDisplacement = Convert.ToInt32(elemList26[0].InnerText.Trim());
+                    chartData1.PIFillBrush = Convert.ToInt32(elemList27[0].InnerText.Trim());
+                    chartData1.PIFillColor = Convert.ToInt32(elemList28[0].InnerText.Trim());
+                    chartData1.PIFillType = Convert.ToInt32(elemList30[0].InnerText.Trim());
+                    chartData1.PIFontSize = Convert.ToInt32(elemList31[0].InnerText.Trim());
+                    chartData1.PIIsBorderVisible = Convert.ToInt32(elemList32[0].InnerText.Trim());
+                    chartData1.PIisVisible = Convert.ToInt32(elemList33[0].InnerText.Trim());
+                    chartData1.PILabelType = Convert.ToInt32(elemList34[0].InnerText.Trim());
+                    chartData1.PIPercentDecimalDigits = Convert.ToInt32(elemList35[0].InnerText.Trim());
+                    chartData1.PIValueDecimalDigits = Convert.ToInt32(elemList37[0].InnerText.Trim());
+  
+                }
+
+                catch (Exception ex)
+                {
+                    // Returning 1 makes Form1_Load stop before drawing and before deleting the
+                    // files.
+                    MessageBox.Show("Load chart setting error message: " + ex.Message);
+                    lsReturn = 1 ;
+                    return lsReturn;
+                }
+                lsReturn = 0;
+                return lsReturn;
+
+            }
+       
+    private void LoadChartDataSeries(string pDataSeriesFile, int pChartNo)
+    {
+            int i = 0 ;
+            // Upper bound on series numbers: only 0 to j - 1 are stored in ym.
+            int j = 10;
+            int idataseriesno = 0 ;
+            // Starts at -1 because ddataprev starts at 0. The first point of series 0 then counts
+            // as a continuation and lands on position 0.
+            int ddataseriesno = -1 ;
+            int ddataprev = 0 ;
+            string strLabelText = "";
+
+            chartData1.y  = new double [maxDataSeriesElement];
+            chartData1.labels = new string [maxDataSeriesElement];          
+            // Ten rows, one per series number 0 to 9, matching j in LoadChartDataSeries.
+            chartData1.ym = new double [10,maxDataSeriesElement];            
+            chartData1.ymIndex = new int [maxDataSeriesElement];
+
+            
+            try
+            {
+                XmlDocument xmlDocData  = new XmlDocument();
+                xmlDocData.XmlResolver = null;
+                // Same loading rule as the settings file: no resolver, so nothing external is
+                // fetched.
+                xmlDocData.Load(pDataSeriesFile);
+                // Absolute path, so points are read only when the root element is ContactChart.
+                XmlNodeList shownodes=xmlDocData.SelectNodes("//ContactChart/ChartDataSeries");
+
+                // Each ChartDataSeries element is one data point. idataseriesno and strLabelText
+                // are not reset between elements, so a point missing those children inherits the
+                // previous point's values. A missing datavalue leaves y[i] at 0 from the freshly
+                // allocated array.
+                foreach (XmlNode shownode in shownodes)
+                {
+                    XmlNodeList gchartdata = shownode.ChildNodes ;
+                    foreach (XmlNode NodeItem2 in gchartdata)
+                    {
+                        switch (NodeItem2.Name)
+                        {
+                            case "seqno" :
+                                break;
+
+                            case "datavalue" :
+                                // An empty datavalue counts as 0. Other text is parsed with the
+                                // current culture.
+                                if (NodeItem2.InnerText.Trim()  != "" )
+                                {
+                                    chartData1.y[i] = Convert.ToDouble(NodeItem2.InnerText.Trim());
+                                }
+                                else
+                                {
+                                    chartData1.y[i] = 0.0 ;
+                                }
+                                break;
+
+                            case "dataseriesSeq" :
+                                if (NodeItem2.InnerText.Trim()  != "" )
+                                {
+                                    idataseriesno = Convert.ToInt32(NodeItem2.InnerText.Trim());
+                                    
+                                }
+                                else
+                                {
+                                    idataseriesno  = -1 ;
+                                }
+                                break;
+
+                            case "labeltext" :
+                               strLabelText = NodeItem2.InnerText ;
+                               break;
+                        }   
+                    }
+                    
+                    // Only series 0 to 9 fill the ym rows. A blank dataseriesSeq (-1) or a larger
+                    // number leaves the point in y and labels only. ymIndex[n] is the next free
+                    // column of series n.
+                    if (idataseriesno >= 0  & idataseriesno < j  ) 
+                    {
+                          chartData1.ym[idataseriesno, chartData1.ymIndex[idataseriesno ]] = chartData1.y[i];
+                          chartData1.ymIndex[idataseriesno] = chartData1.ymIndex[idataseriesno] + 1;  
+                    }
+
+                    i = i + 1 ;
+
+                    if (i > maxDataSeriesElement )
+                    {
+                        break ;
+                    }
+                    // yIndex is the number of points read. The pie chart draws this many slices,
+                    // and the bar charts use it as the x-axis maximum when none is set.
+                    chartData1.yIndex = i ;
+
+                    // The position restarts at 0 whenever the series number differs from the
+                    // previous point's. A series split into two runs therefore restarts its labels
+                    // at position 0.
+                    if (ddataprev != idataseriesno )
+                    {
+                        ddataseriesno = 0;
+                    }
+                    else
+                    {
+                        ddataseriesno = ddataseriesno + 1 ;
+                    }
+                    if (chartData1.chart_type == 3 )
+                    {
+                        // For chart type 3 the label goes by position within the current series,
+                        // so all series share one set of category labels. If series 0 is labelled
+                        // Jan, Feb, Mar and series 1 is labelled Jan, Feb, Mar, labels[0..2] end
+                        // up Jan, Feb, Mar, with the later series overwriting the earlier text.
+                        chartData1.labels[ddataseriesno] = strLabelText;
+                    }
+                    else
+                    {
+                        // i was already incremented, so i - 1 is this point's own slot, giving one
+                        // label per point.
+                        chartData1.labels[i - 1] = strLabelText;
+                    }
+                    ddataprev = idataseriesno ;
+
+                }
+                
+                shownodes = null ;
+            }
+            catch (Exception ex)
+            {
+                // Failures here only show a message. Points read before the failing element stay,
+                // and Form1_Load still draws the chart and deletes the files.
+                MessageBox.Show("Load chart data series error message: " + ex.Message);
+            }
+        }
+    private void Form1_Load(object sender, EventArgs e)
+    {
+            if(formStatus != 0)
+            {
+                MessageBox.Show("Invalid command line option.");
+                return;
+            }
+            if(!File.Exists(lsDatabaseName))
+            {
+                try
+                {
+                    MessageBox.Show("No database found: " + lsDatabaseName + Environment.NewLine + "Chart not completed" );
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("Create database error: " + ex.Message + Environment.NewLine + "Chart not completed");
+                }
+                return;
+            }
+            else
+            {
+                // Load Chart Settings and Data
+                if (LoadChartSetting(lsDatabaseName, chartSeqno) > 0)
+                {
+                    return;
+                }
+            }
+
+            
+
+            // Create a reference to the GraphPane (ZedGraph control)
+            GraphPane myPane = zg1.GraphPane;
+
+            // Set the Titles
+            myPane.Title.Text = chartData1.title.Trim();
+            myPane.XAxis.Title.Text = chartData1.XAxisTitle.Trim() ;
+            myPane.YAxis.Title.Text = chartData1.YAxisTitle.Trim() ;
+            // Data must be loaded after the settings, because the label indexing in
+            // LoadChartDataSeries depends on chart_type.
+            LoadChartDataSeries(lsDataSeriesFile, chartSeqno); 
+            switch (chartData1.chart_type)
+            {
+                case 1:
+                    SetBarChartProperties(myPane);
+                    break;
+                case 2:
+                    SetPieChartProperties(myPane);
+                    break;
+                case 3:
+                    SetBarChartMultiProperties(myPane);
+                    break;
+                default:
+                    SetBarChartProperties(myPane);
+                        break ; 
+            }
+
+            // Scale the axes
+            SetSize();
+            zg1.AxisChange();
+
+            // Cause the Graph to refresh
+            zg1.Invalidate();
+
+            // Reached only when the settings loaded; the early returns above leave both files in
+            // place.
+            if (deleteDBFile == 1)
+            {
+               File.Delete(lsDatabaseName); // Delete database file
+               File.Delete(lsDataSeriesFile); // Delete data series file
+            }
+    }
+        private void SetPieChartProperties(GraphPane pPane)
+        { 
+            
+            // Set the colors of the pane and chart areas
+            pPane.Fill = new Fill(Color.White, Color.Goldenrod, 45F);
+            pPane.Chart.Fill.Type = FillType.None;
+
+            // Move the legend location
+            pPane.Legend.Position = LegendPos.Float;
+            // The legend's top-right corner is pinned at 95% across and 15% down the pane.
+            pPane.Legend.Location = new Location(.95f, .15f, CoordType.PaneFraction,
+                        AlignH.Right, AlignV.Top);
+
+            // Adjust the legend font size a bit
+            pPane.Legend.FontSpec.Size = 10.0f;
+            pPane.Legend.IsHStack = false;
+
+            // Use a ColorSymbolRotator to cycle through colors
+            ColorSymbolRotator rotator = new ColorSymbolRotator();
+            for (int i = 0; i < chartData1.yIndex; i++)
+            {
+                PieItem segment = pPane.AddPieSlice(chartData1.y[i], rotator.NextColor, Color.White, 45f, 0, chartData1.labels[i]);
+                segment.ValueDecimalDigits = chartData1.PIValueDecimalDigits; 
+                segment.PercentDecimalDigits = chartData1.PIPercentDecimalDigits;
+
+                // Codes 0, 4 and any unknown code all show the value only.
+                switch (chartData1.PILabelType)
+                {
+                    case 0:
+                        segment.LabelType = PieLabelType.Value;
+                        break;
+                    case 1:
+                        segment.LabelType = PieLabelType.Name_Value;
+                        break;
+                    case 2:
+                        segment.LabelType = PieLabelType.Name_Percent;
+                        break;
+                    case 3:
+                        segment.LabelType = PieLabelType.Name_Value_Percent;
+                        break;
+                    case 4:
+                        segment.LabelType = PieLabelType.Value;
+                        break;
+                    case 5:
+                        segment.LabelType = PieLabelType.Percent;
+                        break;
+                    case 6:
+                        segment.LabelType = PieLabelType.Name;
+                        break;
+                    default:
+                        segment.LabelType = PieLabelType.Value;
+                        break;
+
+               }
+            }
+            zg1.IsShowPointValues = true;
+            // The total sums the Value of every curve in the pane, which here are only the slices
+            // just added. It is printed with the default ToString, not with PIValueDecimalDigits.
+            if (chartData1.PCShowTotal == 1)
+            {
+                CurveList curveList = pPane.CurveList;
+                double totalValue = 0.0;
+                for (int i = 0; i < curveList.Count; i++)
+                {
+                    totalValue += ((PieItem)curveList[i]).Value;
+                }
+
+                string topLabel = "Total\n" + totalValue.ToString();
+                TextObj text = new TextObj(topLabel, 0.18F, 0.4F, CoordType.PaneFraction);
+                text.Location.AlignH = AlignH.Center;
+                text.Location.AlignV = AlignV.Bottom;
+                text.FontSpec.Border.IsVisible = false;
+                text.FontSpec.Fill = new Fill(Color.White, Color.FromArgb(255, 100, 100), 45F);
+                text.FontSpec.StringAlignment = StringAlignment.Center;
+                pPane.GraphObjList.Add(text);
+                // A copy with black fill, nudged .008 right and .01 down in pane fractions, gives
+                // the total label a drop shadow.
+                TextObj text2 = new TextObj(text);
+                text2.FontSpec.Fill = new Fill(Color.Black);
+                text2.Location.X += .008f;
+                text2.Location.Y += .01f;
+                pPane.GraphObjList.Add(text2);
+            }   
+           
+        }
+        
+        private void SetBarChartMultiProperties(GraphPane pPane)
+        {
+            int i = 0;
+            
+            pPane.XAxis.MajorGrid.IsVisible = Convert.ToBoolean(chartData1.XAxisMajorGridIsVisible) ;
+            pPane.YAxis.MajorGrid.IsVisible = Convert.ToBoolean(chartData1.YAxisMajorGridIsVisible);
+
+            pPane.XAxis.MajorTic.IsBetweenLabels = true;
+
+            // Set the Chart fill color
+            pPane.Chart.Fill = new Fill(Color.White, Color.FromArgb(255, 255, 166), 90F);
+
+            pPane.Fill = new Fill(Color.FromArgb(250, 250, 255));
+            
+            pPane.XAxis.Scale.Min = chartData1.XAxisScaleMin;
+            
+            // A maximum of 0 or less means automatic: the axis ends at the point count, so 12
+            // points give Max 12.
+            if (chartData1.XAxisScaleMax <= 0 )
+            {
+                pPane.XAxis.Scale.Max = chartData1.yIndex;
+            }
+            else
+            {
+                pPane.XAxis.Scale.Max = chartData1.XAxisScaleMax;
+            }
+            pPane.XAxis.Scale.BaseTic = chartData1.XAxisScaleBaseTic;
+
+            // Setting codes 0 to 7 map to ZedGraph axis types. Unknown codes fall back to Text,
+            // which shows the labels as category names.
+            switch (chartData1.XAxisType)
+            {
+                case 0:
+                    pPane.XAxis.Type = AxisType.Text;
+                    break;
+                case 1:
+                    pPane.XAxis.Type = AxisType.Linear;
+                        break ;
+                case 2:
+                    pPane.XAxis.Type = AxisType.Log;
+                    break;
+                case 3:
+                    pPane.XAxis.Type = AxisType.Date;
+                    break;
+                case 4:
+                    pPane.XAxis.Type = AxisType.Ordinal;
+                    break;
+                case 5:
+                    pPane.XAxis.Type = AxisType.DateAsOrdinal;
+                    break;
+                case 6:
+                    pPane.XAxis.Type = AxisType.LinearAsOrdinal;
+                    break;
+                case 7:
+                    pPane.XAxis.Type = AxisType.Exponent;
+                    break;
+                default:
+                    pPane.XAxis.Type = AxisType.Text;
+                    break;
+             }        
+
+
+            pPane.XAxis.Scale.TextLabels = chartData1.labels;
+
+            // y is reused as a buffer: each series copies its full ym row into it before AddBar.
+            // After this method y holds the last drawn series, not the loaded values.
+            for ( i = 0;i < maxDataSeriesElement ;i++)
+            {
+                chartData1.y[i] = chartData1.ym[0,i] ;
+            }
+            BarItem MyCurve = pPane.AddBar(chartData1.Bar1Label, null, chartData1.y, Color.Red);
+
+
+            MyCurve.Bar.Fill = new Fill(Color.Red, Color.White, Color.Red);
+
+            // Series are added by DataSeriesNo threshold, and only ym rows 0 to 4 are drawn. A
+            // DataSeriesNo above 5 draws the same five series.
+            if (chartData1.DataSeriesNo >= 2 )
+            {
+                for ( i = 0;i < maxDataSeriesElement ;i++)
+                {
+                    chartData1.y[i] = chartData1.ym[1,i] ;
+                }
+                BarItem MyCurve2 = pPane.AddBar(chartData1.Bar2Label, null, chartData1.y, Color.Red);
+
+                MyCurve2.Bar.Fill = new Fill(Color.Blue, Color.White, Color.Blue);
+
+            }
+
+            if (chartData1.DataSeriesNo >= 3 )
+            {
+                for ( i = 0;i < maxDataSeriesElement ;i++)
+                {
+                    chartData1.y[i] = chartData1.ym[2,i] ;
+                }
+                BarItem MyCurve3 = pPane.AddBar(chartData1.Bar3Label, null, chartData1.y, Color.Red);
+
+                MyCurve3.Bar.Fill = new Fill(Color.Green, Color.White, Color.Green);
+            }
+
+            if (chartData1.DataSeriesNo >= 4)
+            {
+                for (i = 0; i < maxDataSeriesElement; i++)
+                {
+                    chartData1.y[i] = chartData1.ym[3, i];
+                }
+                BarItem MyCurve3 = pPane.AddBar(chartData1.Bar4Label, null, chartData1.y, Color.Red);
+
+                MyCurve3.Bar.Fill = new Fill(Color.Green, Color.White, Color.Green);
+            }
+
+            if (chartData1.DataSeriesNo >= 5)
+            {
+                for (i = 0; i < maxDataSeriesElement; i++)
+                {
+                    chartData1.y[i] = chartData1.ym[4, i];
+                }
+                BarItem MyCurve3 = pPane.AddBar(chartData1.Bar5Label, null, chartData1.y, Color.Red);
+
+                MyCurve3.Bar.Fill = new Fill(Color.Green, Color.White, Color.Green);
+            }
+            zg1.IsShowPointValues = true;
+            zg1.PointValueEvent += new ZedGraphControl.PointValueHandler(MyPointValueHandler);
+            zg1.ContextMenuBuilder += new ZedGraphControl.ContextMenuBuilderEventHandler(MyContextMenuBuilder);
+            zg1.ZoomEvent += new ZedGraphControl.ZoomEventHandler(MyZoomEvent);
+
+        }
+
+        private void SetBarChartProperties(GraphPane pPane)
+        { 
+            pPane.XAxis.MajorGrid.IsVisible = Convert.ToBoolean(chartData1.XAxisMajorGridIsVisible);
+            pPane.YAxis.MajorGrid.IsVisible = Convert.ToBoolean(chartData1.YAxisMajorGridIsVisible);
+
+            pPane.XAxis.MajorTic.IsBetweenLabels = true;
+
+            // Set the Chart fill color
+            pPane.Chart.Fill = new Fill(Color.White, Color.FromArgb(255,255,166), 90F);
+            pPane.XAxis.Scale.Min = chartData1.XAxisScaleMin;
+
+            pPane.Fill = new Fill(Color.FromArgb(250, 250, 255));
+
+            // Same rule as the multi-series chart: 0 or less uses the point count as the axis
+            // maximum.
+            if (chartData1.XAxisScaleMax <= 0)
+            {
+                pPane.XAxis.Scale.Max = chartData1.yIndex;
+            }
+            else
+            {
+                pPane.XAxis.Scale.Max = chartData1.XAxisScaleMax;
+            }
+            pPane.XAxis.Scale.BaseTic = chartData1.XAxisScaleBaseTic;
+
+            switch (chartData1.XAxisType)
+            {
+                case 0:
+                    pPane.XAxis.Type = AxisType.Text;
+                    break;
+                case 1:
+                    pPane.XAxis.Type = AxisType.Linear;
+                        break ;
+                case 2:
+                    pPane.XAxis.Type = AxisType.Log;
+                    break;
+                case 3:
+                    pPane.XAxis.Type = AxisType.Date;
+                    break;
+                case 4:
+                    pPane.XAxis.Type = AxisType.Ordinal;
+                    break;
+                case 5:
+                    pPane.XAxis.Type = AxisType.DateAsOrdinal;
+                    break;
+                case 6:
+                    pPane.XAxis.Type = AxisType.LinearAsOrdinal;
+                    break;
+                case 7:
+                    pPane.XAxis.Type = AxisType.Exponent;
+                    break;
+                default:
+                    pPane.XAxis.Type = AxisType.Text;
+                    break;
+             }        
+
+
+            pPane.XAxis.Scale.TextLabels = chartData1.labels;
+
+
+            BarItem MyCurve = pPane.AddBar("", null, chartData1.y, Color.Red);
+
+
+            MyCurve.Bar.Fill = new Fill(Color.Red, Color.White, Color.Red);
+
+            // Handlers are attached here, and Form1_Load runs one chart setup once, so each is
+            // attached once. The pie chart attaches none.
+            zg1.IsShowPointValues = true;
+            zg1.PointValueEvent += new ZedGraphControl.PointValueHandler(MyPointValueHandler);
+            zg1.ContextMenuBuilder += new ZedGraphControl.ContextMenuBuilderEventHandler(MyContextMenuBuilder);
+            zg1.ZoomEvent += new ZedGraphControl.ZoomEventHandler(MyZoomEvent);
+     
+        }
+
+        private void Form1_Resize(object sender, EventArgs e)
+        {
+            SetSize();
+        }
+
+        /// <summary>
+        /// Keeps a 10-pixel margin on every side. Runs after chart setup and again on every resize.
+        /// </summary>
+        private void SetSize()
+        {
+            zg1.Location = new Point(10, 10);
+
+            // Leave a small margin around the outside of the control
+            zg1.Size = new Size(this.ClientRectangle.Width - 20,
+                    this.ClientRectangle.Height - 20);
+
+
+        }
+
+        private void MyContextMenuBuilder( ZedGraphControl control,	ContextMenuStrip menuStrip , Point mousePt, ZedGraphControl.ContextMenuObjectState objState )
+        {
+        }
+
+         private void MyZoomEvent(ZedGraphControl control, ZoomState oldState, ZoomState newState)
+         {
+            // Here we get notification everytime the user zooms or pans
+         }
+
+         private void btnStickpin_Click(object sender, EventArgs e)
+         {
+             // Toggles stay-on-top. PINDWN16 is shown while pinned and PINTOP16 while not.
+             if (TopMost == false)
+             {
+                 TopMost = true;
+                 btnStickpin.Image = Resources.PINDWN16;
+             }
+             else
+             {
+                 TopMost = false;
+                 btnStickpin.Image = Resources.PINTOP16;
+             }
+         }
+      }
+}
