@@ -709,6 +709,20 @@ namespace Chartz
 
         }
 
+        /// <summary>
+        /// The text shown over a bar: its category label and value, led by the series label where
+        /// the bar has one.
+        /// </summary>
+        private string MyPointValueHandler(ZedGraphControl control, GraphPane pane, CurveItem curve, int iPt)
+        {
+            string pointText = chartData1.labels[iPt] + ": " + curve[iPt].Y.ToString();
+            if (curve.Label.Text != "")
+            {
+                pointText = curve.Label.Text + ", " + pointText;
+            }
+            return pointText;
+        }
+
         private void MyContextMenuBuilder( ZedGraphControl control,	ContextMenuStrip menuStrip , Point mousePt, ZedGraphControl.ContextMenuObjectState objState )
         {
         }
