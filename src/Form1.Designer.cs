@@ -23,7 +23,6 @@ namespace Chartz
             // 
             // zg1
             // 
-            this.zg1.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.zg1.EditButtons = System.Windows.Forms.MouseButtons.Left;
             this.zg1.Location = new System.Drawing.Point(0, 29);
             this.zg1.Name = "zg1";

@@ -290,7 +290,7 @@ namespace Chartz
                         break ;
                     }
                     // yIndex is the number of points read. The pie chart draws this many slices,
-                    // and the bar charts use it as the x-axis maximum when none is set.
+                    // and the bar charts end the x axis one past it when no maximum is set.
                     chartData1.yIndex = i ;
 
                     // The position restarts at 0 whenever the series number differs from the
@@ -504,11 +504,11 @@ namespace Chartz
             
             pPane.XAxis.Scale.Min = chartData1.XAxisScaleMin;
             
-            // A maximum of 0 or less means automatic: the axis ends at the point count, so 12
-            // points give Max 12.
+            // A maximum of 0 or less means automatic: the axis ends one past the point count, so
+            // 12 points give Max 13 and the last bar is drawn whole.
             if (chartData1.XAxisScaleMax <= 0 )
             {
-                pPane.XAxis.Scale.Max = chartData1.yIndex;
+                pPane.XAxis.Scale.Max = chartData1.yIndex + 1;
             }
             else
             {
@@ -629,11 +629,11 @@ namespace Chartz
 
             pPane.Fill = new Fill(Color.FromArgb(250, 250, 255));
 
-            // Same rule as the multi-series chart: 0 or less uses the point count as the axis
-            // maximum.
+            // Same rule as the multi-series chart: 0 or less uses one past the point count as the
+            // axis maximum.
             if (chartData1.XAxisScaleMax <= 0)
             {
-                pPane.XAxis.Scale.Max = chartData1.yIndex;
+                pPane.XAxis.Scale.Max = chartData1.yIndex + 1;
             }
             else
             {
