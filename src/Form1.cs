@@ -162,7 +162,7 @@ namespace Chartz
                     chartData1.BarFillColor1 = Convert.ToInt32(elemList12[0].InnerText.Trim());
                     chartData1.BarFillColor2 = Convert.ToInt32(elemList13[0].InnerText.Trim());
                     chartData1.BarFillColor3 = Convert.ToInt32(elemList14[0].InnerText.Trim());
-                    chartData1.BarFillType = Convert.ToInt32(elemList15[0].InnerText.Trim());
+                    chartData1.BarFillType = Convert.ToInt32(elemList16[0].InnerText.Trim());
                     chartData1.Bar1Label = elemList17[0].InnerText.Trim();
 
                     chartData1.Bar2Label = elemListB21[0].InnerText.Trim();
@@ -285,10 +285,6 @@ namespace Chartz
 
                     i = i + 1 ;
 
-                    if (i > maxDataSeriesElement )
-                    {
-                        break ;
-                    }
                     // yIndex is the number of points read. The pie chart draws this many slices,
                     // and the bar charts end the x axis one past it when no maximum is set.
                     chartData1.yIndex = i ;
@@ -319,6 +315,12 @@ namespace Chartz
                         chartData1.labels[i - 1] = strLabelText;
                     }
                     ddataprev = idataseriesno ;
+
+                    // The arrays are full: the points after this one are not read.
+                    if (i >= maxDataSeriesElement )
+                    {
+                        break ;
+                    }
 
                 }
                 
@@ -596,7 +598,7 @@ namespace Chartz
                 }
                 BarItem MyCurve3 = pPane.AddBar(chartData1.Bar4Label, null, chartData1.y, Color.Red);
 
-                MyCurve3.Bar.Fill = new Fill(Color.Green, Color.White, Color.Green);
+                MyCurve3.Bar.Fill = new Fill(Color.Purple, Color.White, Color.Purple);
             }
 
             if (chartData1.DataSeriesNo >= 5)
@@ -607,7 +609,7 @@ namespace Chartz
                 }
                 BarItem MyCurve3 = pPane.AddBar(chartData1.Bar5Label, null, chartData1.y, Color.Red);
 
-                MyCurve3.Bar.Fill = new Fill(Color.Green, Color.White, Color.Green);
+                MyCurve3.Bar.Fill = new Fill(Color.Cyan, Color.White, Color.Cyan);
             }
             zg1.IsShowPointValues = true;
             zg1.PointValueEvent += new ZedGraphControl.PointValueHandler(MyPointValueHandler);

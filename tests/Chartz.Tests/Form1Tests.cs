@@ -227,10 +227,16 @@ namespace Chartz.Tests
             pane = Chart(Show()).GraphPane;
             Assert.Equal(new[] { "Jan", "Feb", "Mar", "Jan", "Feb" }, pane.XAxis.Scale.TextLabels.Take(5));
             Assert.Equal(Enumerable.Range(1, 9).Select(value => (double)value), Values(pane.CurveList.Single(), 9));
+
+            // Five series, each with a fill of its own.
+            WriteSettings("chart_type=3", "dataseriesno=5");
+            WriteData("1,0,Jan", "2,1,Jan", "3,2,Jan", "4,3,Jan", "5,4,Jan");
+            Assert.Equal(new[] { Color.Red, Color.Blue, Color.Green, Color.Purple, Color.Cyan },
+                Chart(Show()).GraphPane.CurveList.Select(curve => ((BarItem)curve).Bar.Fill.Color));
         }
 
         [Fact]
-        public void OnlySeriesZeroToNineFillTheirRowsAndABlankValueCountsAsZero()
+        public void OnlySeriesZeroToNineFillTheirRowsABlankValueCountsAsZeroAndAThousandPointsAreRead()
         {
             WriteData("5,9,A", "6,10,B", "7,,C", ",0,D");
             WriteSettings();
@@ -242,6 +248,12 @@ namespace Chartz.Tests
             Assert.Equal(new[] { 5.0, 6, 7, 0 }, Values(Chart(form).GraphPane.CurveList.Single(), 4));
             Assert.Equal(5, loaded.ym[9, 0]);
             Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0, 0, 1 }, loaded.ymIndex.Take(10));
+
+            WriteData(Enumerable.Range(1, 1001).Select(point => point + ",0,P" + point).ToArray());
+            loaded = (chartData)Field(Show(), "chartData1");
+            Assert.Empty(messages);
+            Assert.Equal(1000, loaded.yIndex);
+            Assert.Equal("P1000", loaded.labels[999]);
         }
 
         [Fact]
@@ -256,12 +268,15 @@ namespace Chartz.Tests
             Assert.Empty(Chart(Show(delete: true)).GraphPane.CurveList);
             WriteSettings("chart_type=bar");
             Assert.Empty(Chart(Show(delete: true)).GraphPane.CurveList);
+            WriteSettings("barfilltype=solid");
+            Assert.Empty(Chart(Show(delete: true)).GraphPane.CurveList);
 
             Assert.Equal("Invalid command line option.", messages[0]);
             Assert.Equal("No database found: " + missing + Environment.NewLine + "Chart not completed", messages[1]);
             Assert.StartsWith("Load chart setting error message: ", messages[2]);
             Assert.StartsWith("Load chart setting error message: ", messages[3]);
-            Assert.Equal(4, messages.Count);
+            Assert.StartsWith("Load chart setting error message: ", messages[4]);
+            Assert.Equal(5, messages.Count);
             Assert.True(File.Exists(SettingsFile) && File.Exists(DataFile));
         }
 
