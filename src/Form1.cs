@@ -89,8 +89,6 @@ namespace Chartz
     private int LoadChartSetting(string pXMLFile, int pChartNo)
     {
             // Create the XmlDocument.
-            int lsReturn;
-            
             try
             {
                     XmlDocument xmlDoc  = new XmlDocument();
@@ -192,11 +190,9 @@ namespace Chartz
                     // Returning 1 makes Form1_Load stop before drawing and before deleting the
                     // files.
                     MessageBox.Show("Load chart setting error message: " + ex.Message);
-                    lsReturn = 1 ;
-                    return lsReturn;
+                    return 1;
                 }
-                lsReturn = 0;
-                return lsReturn;
+                return 0;
 
             }
        
