@@ -59,11 +59,11 @@ namespace Chartz
                 deleteDBFile = 1 ; // Delete DB file after created chart
                 
             }
-            string chartSeqNo = CommandLine["seqno"] ; 
-            if(chartSeqNo != null) 
+            string seqnoArgument = CommandLine["seqno"] ; 
+            if(seqnoArgument != null) 
             {
                // A non-numeric seqno throws here in the constructor, outside any try block.
-               chartSeqno = Convert.ToInt32 (chartSeqNo.ToString().Trim() ); // Seqno of charts inside same database
+               chartSeqno = Convert.ToInt32 (seqnoArgument.Trim() ); // Seqno of charts inside same database
             }
             else
             {
