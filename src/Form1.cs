@@ -199,19 +199,19 @@ namespace Chartz
     private void LoadChartDataSeries(string pDataSeriesFile, int pChartNo)
     {
             int i = 0 ;
-            // Upper bound on series numbers: only 0 to j - 1 are stored in ym.
-            int j = 10;
-            int idataseriesno = 0 ;
-            // Starts at -1 because ddataprev starts at 0. The first point of series 0 then counts
-            // as a continuation and lands on position 0.
-            int ddataseriesno = -1 ;
-            int ddataprev = 0 ;
+            // Upper bound on series numbers: only 0 to maxDataSeries - 1 are stored in ym.
+            int maxDataSeries = 10;
+            int pointSeriesNo = 0 ;
+            // Starts at -1 because previousSeriesNo starts at 0. The first point of series 0 then
+            // counts as a continuation and lands on position 0.
+            int seriesPosition = -1 ;
+            int previousSeriesNo = 0 ;
             string strLabelText = "";
 
             chartData1.y  = new double [maxDataSeriesElement];
             chartData1.labels = new string [maxDataSeriesElement];          
-            // Ten rows, one per series number 0 to 9, matching j in LoadChartDataSeries.
-            chartData1.ym = new double [10,maxDataSeriesElement];            
+            // Ten rows, one per series number 0 to 9.
+            chartData1.ym = new double [maxDataSeries,maxDataSeriesElement];            
             chartData1.ymIndex = new int [maxDataSeriesElement];
 
             
@@ -223,18 +223,17 @@ namespace Chartz
                 // fetched.
                 xmlDocData.Load(pDataSeriesFile);
                 // Absolute path, so points are read only when the root element is ContactChart.
-                XmlNodeList shownodes=xmlDocData.SelectNodes("//ContactChart/ChartDataSeries");
+                XmlNodeList dataPointNodes=xmlDocData.SelectNodes("//ContactChart/ChartDataSeries");
 
-                // Each ChartDataSeries element is one data point. idataseriesno and strLabelText
+                // Each ChartDataSeries element is one data point. pointSeriesNo and strLabelText
                 // are not reset between elements, so a point missing those children inherits the
                 // previous point's values. A missing datavalue leaves y[i] at 0 from the freshly
                 // allocated array.
-                foreach (XmlNode shownode in shownodes)
+                foreach (XmlNode dataPointNode in dataPointNodes)
                 {
-                    XmlNodeList gchartdata = shownode.ChildNodes ;
-                    foreach (XmlNode NodeItem2 in gchartdata)
+                    foreach (XmlNode dataNode in dataPointNode.ChildNodes)
                     {
-                        switch (NodeItem2.Name)
+                        switch (dataNode.Name)
                         {
                             case "seqno" :
                                 break;
@@ -242,9 +241,9 @@ namespace Chartz
                             case "datavalue" :
                                 // An empty datavalue counts as 0. Other text is parsed with the
                                 // current culture.
-                                if (NodeItem2.InnerText.Trim()  != "" )
+                                if (dataNode.InnerText.Trim()  != "" )
                                 {
-                                    chartData1.y[i] = Convert.ToDouble(NodeItem2.InnerText.Trim());
+                                    chartData1.y[i] = Convert.ToDouble(dataNode.InnerText.Trim());
                                 }
                                 else
                                 {
@@ -253,19 +252,19 @@ namespace Chartz
                                 break;
 
                             case "dataseriesSeq" :
-                                if (NodeItem2.InnerText.Trim()  != "" )
+                                if (dataNode.InnerText.Trim()  != "" )
                                 {
-                                    idataseriesno = Convert.ToInt32(NodeItem2.InnerText.Trim());
+                                    pointSeriesNo = Convert.ToInt32(dataNode.InnerText.Trim());
                                     
                                 }
                                 else
                                 {
-                                    idataseriesno  = -1 ;
+                                    pointSeriesNo  = -1 ;
                                 }
                                 break;
 
                             case "labeltext" :
-                               strLabelText = NodeItem2.InnerText ;
+                               strLabelText = dataNode.InnerText ;
                                break;
                         }   
                     }
@@ -273,10 +272,10 @@ namespace Chartz
                     // Only series 0 to 9 fill the ym rows. A blank dataseriesSeq (-1) or a larger
                     // number leaves the point in y and labels only. ymIndex[n] is the next free
                     // column of series n.
-                    if (idataseriesno >= 0  & idataseriesno < j  ) 
+                    if (pointSeriesNo >= 0  & pointSeriesNo < maxDataSeries  ) 
                     {
-                          chartData1.ym[idataseriesno, chartData1.ymIndex[idataseriesno ]] = chartData1.y[i];
-                          chartData1.ymIndex[idataseriesno] = chartData1.ymIndex[idataseriesno] + 1;  
+                          chartData1.ym[pointSeriesNo, chartData1.ymIndex[pointSeriesNo ]] = chartData1.y[i];
+                          chartData1.ymIndex[pointSeriesNo] = chartData1.ymIndex[pointSeriesNo] + 1;  
                     }
 
                     i = i + 1 ;
@@ -288,13 +287,13 @@ namespace Chartz
                     // The position restarts at 0 whenever the series number differs from the
                     // previous point's. A series split into two runs therefore restarts its labels
                     // at position 0.
-                    if (ddataprev != idataseriesno )
+                    if (previousSeriesNo != pointSeriesNo )
                     {
-                        ddataseriesno = 0;
+                        seriesPosition = 0;
                     }
                     else
                     {
-                        ddataseriesno = ddataseriesno + 1 ;
+                        seriesPosition = seriesPosition + 1 ;
                     }
                     if (chartData1.chart_type == 3 )
                     {
@@ -302,7 +301,7 @@ namespace Chartz
                         // so all series share one set of category labels. If series 0 is labelled
                         // Jan, Feb, Mar and series 1 is labelled Jan, Feb, Mar, labels[0..2] end
                         // up Jan, Feb, Mar, with the later series overwriting the earlier text.
-                        chartData1.labels[ddataseriesno] = strLabelText;
+                        chartData1.labels[seriesPosition] = strLabelText;
                     }
                     else
                     {
@@ -310,7 +309,7 @@ namespace Chartz
                         // label per point.
                         chartData1.labels[i - 1] = strLabelText;
                     }
-                    ddataprev = idataseriesno ;
+                    previousSeriesNo = pointSeriesNo ;
 
                     // The arrays are full: the points after this one are not read.
                     if (i >= maxDataSeriesElement )
@@ -320,7 +319,7 @@ namespace Chartz
 
                 }
                 
-                shownodes = null ;
+                dataPointNodes = null ;
             }
             catch (Exception ex)
             {
