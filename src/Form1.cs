@@ -591,9 +591,9 @@ namespace Chartz
                 {
                     chartData1.y[i] = chartData1.ym[3, i];
                 }
-                BarItem MyCurve3 = pPane.AddBar(chartData1.Bar4Label, null, chartData1.y, Color.Red);
+                BarItem MyCurve4 = pPane.AddBar(chartData1.Bar4Label, null, chartData1.y, Color.Red);
 
-                MyCurve3.Bar.Fill = new Fill(Color.Purple, Color.White, Color.Purple);
+                MyCurve4.Bar.Fill = new Fill(Color.Purple, Color.White, Color.Purple);
             }
 
             if (chartData1.DataSeriesNo >= 5)
@@ -602,9 +602,9 @@ namespace Chartz
                 {
                     chartData1.y[i] = chartData1.ym[4, i];
                 }
-                BarItem MyCurve3 = pPane.AddBar(chartData1.Bar5Label, null, chartData1.y, Color.Red);
+                BarItem MyCurve5 = pPane.AddBar(chartData1.Bar5Label, null, chartData1.y, Color.Red);
 
-                MyCurve3.Bar.Fill = new Fill(Color.Cyan, Color.White, Color.Cyan);
+                MyCurve5.Bar.Fill = new Fill(Color.Cyan, Color.White, Color.Cyan);
             }
             zg1.IsShowPointValues = true;
             zg1.PointValueEvent += new ZedGraphControl.PointValueHandler(MyPointValueHandler);
