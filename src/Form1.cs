@@ -98,90 +98,90 @@ namespace Chartz
 
                     xmlDoc.Load(pXMLFile);
                     // Get list of nodes where tag is "charttitle".
-                    XmlNodeList elemList = xmlDoc.GetElementsByTagName("charttitle");
-                    XmlNodeList elemList1 = xmlDoc.GetElementsByTagName("id");
-                    XmlNodeList elemList18 = xmlDoc.GetElementsByTagName("seqno");
-                    XmlNodeList elemList2 = xmlDoc.GetElementsByTagName("chart_type");
-                    XmlNodeList elemList3 = xmlDoc.GetElementsByTagName("dataseriesno");
-                    XmlNodeList elemList4 = xmlDoc.GetElementsByTagName("xaxistitle");
-                    XmlNodeList elemList5 = xmlDoc.GetElementsByTagName("yaxistitle");
-                    XmlNodeList elemList6 = xmlDoc.GetElementsByTagName("xaxisscalemin");
-                    XmlNodeList elemList7 = xmlDoc.GetElementsByTagName("xaxisscalemax");
-                    XmlNodeList elemList8 = xmlDoc.GetElementsByTagName("xaxisscalebasetic");
-                    XmlNodeList elemList9 = xmlDoc.GetElementsByTagName("xaxistype");
-                    XmlNodeList elemList10 = xmlDoc.GetElementsByTagName("xaxismajorgridisvisible");
-                    XmlNodeList elemList11 = xmlDoc.GetElementsByTagName("yaxismajorgridisvisible");
-                    XmlNodeList elemList12 = xmlDoc.GetElementsByTagName("barfillcolor1");
-                    XmlNodeList elemList13 = xmlDoc.GetElementsByTagName("barfillcolor2");
-                    XmlNodeList elemList14 = xmlDoc.GetElementsByTagName("barfillcolor3");
-                    XmlNodeList elemList15 = xmlDoc.GetElementsByTagName("barfillcolor4");
-                    XmlNodeList elemList16 = xmlDoc.GetElementsByTagName("barfilltype");
-                    XmlNodeList elemList17 = xmlDoc.GetElementsByTagName("bar1label");
+                    XmlNodeList chartTitleList = xmlDoc.GetElementsByTagName("charttitle");
+                    XmlNodeList idList = xmlDoc.GetElementsByTagName("id");
+                    XmlNodeList seqnoList = xmlDoc.GetElementsByTagName("seqno");
+                    XmlNodeList chartTypeList = xmlDoc.GetElementsByTagName("chart_type");
+                    XmlNodeList dataSeriesNoList = xmlDoc.GetElementsByTagName("dataseriesno");
+                    XmlNodeList xAxisTitleList = xmlDoc.GetElementsByTagName("xaxistitle");
+                    XmlNodeList yAxisTitleList = xmlDoc.GetElementsByTagName("yaxistitle");
+                    XmlNodeList xAxisScaleMinList = xmlDoc.GetElementsByTagName("xaxisscalemin");
+                    XmlNodeList xAxisScaleMaxList = xmlDoc.GetElementsByTagName("xaxisscalemax");
+                    XmlNodeList xAxisScaleBaseTicList = xmlDoc.GetElementsByTagName("xaxisscalebasetic");
+                    XmlNodeList xAxisTypeList = xmlDoc.GetElementsByTagName("xaxistype");
+                    XmlNodeList xAxisMajorGridIsVisibleList = xmlDoc.GetElementsByTagName("xaxismajorgridisvisible");
+                    XmlNodeList yAxisMajorGridIsVisibleList = xmlDoc.GetElementsByTagName("yaxismajorgridisvisible");
+                    XmlNodeList barFillColor1List = xmlDoc.GetElementsByTagName("barfillcolor1");
+                    XmlNodeList barFillColor2List = xmlDoc.GetElementsByTagName("barfillcolor2");
+                    XmlNodeList barFillColor3List = xmlDoc.GetElementsByTagName("barfillcolor3");
+                    XmlNodeList barFillColor4List = xmlDoc.GetElementsByTagName("barfillcolor4");
+                    XmlNodeList barFillTypeList = xmlDoc.GetElementsByTagName("barfilltype");
+                    XmlNodeList bar1LabelList = xmlDoc.GetElementsByTagName("bar1label");
 
-                    XmlNodeList elemListB21 = xmlDoc.GetElementsByTagName("bar2label");
-                    XmlNodeList elemListB31 = xmlDoc.GetElementsByTagName("bar3label");
-                    XmlNodeList elemListB41 = xmlDoc.GetElementsByTagName("bar4label");
-                    XmlNodeList elemListB51 = xmlDoc.GetElementsByTagName("bar5label");
-                    XmlNodeList elemListB61 = xmlDoc.GetElementsByTagName("bar6label");
+                    XmlNodeList bar2LabelList = xmlDoc.GetElementsByTagName("bar2label");
+                    XmlNodeList bar3LabelList = xmlDoc.GetElementsByTagName("bar3label");
+                    XmlNodeList bar4LabelList = xmlDoc.GetElementsByTagName("bar4label");
+                    XmlNodeList bar5LabelList = xmlDoc.GetElementsByTagName("bar5label");
+                    XmlNodeList bar6LabelList = xmlDoc.GetElementsByTagName("bar6label");
 
-                    XmlNodeList elemList20 = xmlDoc.GetElementsByTagName("windowwidth");
-                    XmlNodeList elemList21 = xmlDoc.GetElementsByTagName("windowheight");
-                    XmlNodeList elemList23 = xmlDoc.GetElementsByTagName("pcshowtotal");
-                    XmlNodeList elemList24 = xmlDoc.GetElementsByTagName("pibordercolor");
-                    XmlNodeList elemList25 = xmlDoc.GetElementsByTagName("piborderwidth");
-                    XmlNodeList elemList26 = xmlDoc.GetElementsByTagName("pidisplacement");
-                    XmlNodeList elemList27 = xmlDoc.GetElementsByTagName("pifillbrush");
-                    XmlNodeList elemList28 = xmlDoc.GetElementsByTagName("pifillcolor");
-                    XmlNodeList elemList30 = xmlDoc.GetElementsByTagName("pifilltype");
-                    XmlNodeList elemList31 = xmlDoc.GetElementsByTagName("pifontsize");
-                    XmlNodeList elemList32 = xmlDoc.GetElementsByTagName("piisbordervisible");
-                    XmlNodeList elemList33 = xmlDoc.GetElementsByTagName("piisvisible");
-                    XmlNodeList elemList34 = xmlDoc.GetElementsByTagName("pilabeltype");
-                    XmlNodeList elemList35 = xmlDoc.GetElementsByTagName("pipercentdecimaldigits");
-                    XmlNodeList elemList37 = xmlDoc.GetElementsByTagName("pivaluedecimaldigits");
+                    XmlNodeList windowWidthList = xmlDoc.GetElementsByTagName("windowwidth");
+                    XmlNodeList windowHeightList = xmlDoc.GetElementsByTagName("windowheight");
+                    XmlNodeList pcShowTotalList = xmlDoc.GetElementsByTagName("pcshowtotal");
+                    XmlNodeList piBorderColorList = xmlDoc.GetElementsByTagName("pibordercolor");
+                    XmlNodeList piBorderWidthList = xmlDoc.GetElementsByTagName("piborderwidth");
+                    XmlNodeList piDisplacementList = xmlDoc.GetElementsByTagName("pidisplacement");
+                    XmlNodeList piFillBrushList = xmlDoc.GetElementsByTagName("pifillbrush");
+                    XmlNodeList piFillColorList = xmlDoc.GetElementsByTagName("pifillcolor");
+                    XmlNodeList piFillTypeList = xmlDoc.GetElementsByTagName("pifilltype");
+                    XmlNodeList piFontSizeList = xmlDoc.GetElementsByTagName("pifontsize");
+                    XmlNodeList piIsBorderVisibleList = xmlDoc.GetElementsByTagName("piisbordervisible");
+                    XmlNodeList piIsVisibleList = xmlDoc.GetElementsByTagName("piisvisible");
+                    XmlNodeList piLabelTypeList = xmlDoc.GetElementsByTagName("pilabeltype");
+                    XmlNodeList piPercentDecimalDigitsList = xmlDoc.GetElementsByTagName("pipercentdecimaldigits");
+                    XmlNodeList piValueDecimalDigitsList = xmlDoc.GetElementsByTagName("pivaluedecimaldigits");
 
                     // Only the first element of each tag name anywhere in the file is used. A
                     // missing tag gives a null list entry, and a non-numeric value makes Convert
                     // throw. Either is caught below and abandons the whole load.
-                    chartData1.title = elemList[0].InnerText;
-                    chartData1.chart_type = Convert.ToInt32(elemList2[0].InnerText.Trim());
-                    chartData1.DataSeriesNo = Convert.ToInt32(elemList3[0].InnerText.Trim());
+                    chartData1.title = chartTitleList[0].InnerText;
+                    chartData1.chart_type = Convert.ToInt32(chartTypeList[0].InnerText.Trim());
+                    chartData1.DataSeriesNo = Convert.ToInt32(dataSeriesNoList[0].InnerText.Trim());
 
-                    chartData1.XAxisTitle = elemList4[0].InnerText;
-                    chartData1.YAxisTitle = elemList5[0].InnerText;
+                    chartData1.XAxisTitle = xAxisTitleList[0].InnerText;
+                    chartData1.YAxisTitle = yAxisTitleList[0].InnerText;
 
-                    chartData1.XAxisScaleMin = Convert.ToInt32(elemList6[0].InnerText.Trim());
-                    chartData1.XAxisScaleMax = Convert.ToInt32(elemList7[0].InnerText.Trim());
-                    chartData1.XAxisScaleBaseTic = Convert.ToInt32(elemList8[0].InnerText.Trim());
-                    chartData1.XAxisType = Convert.ToInt32(elemList9[0].InnerText.Trim());
-                    chartData1.XAxisMajorGridIsVisible = Convert.ToInt32(elemList10[0].InnerText.Trim());
-                    chartData1.YAxisMajorGridIsVisible = Convert.ToInt32(elemList11[0].InnerText.Trim());
+                    chartData1.XAxisScaleMin = Convert.ToInt32(xAxisScaleMinList[0].InnerText.Trim());
+                    chartData1.XAxisScaleMax = Convert.ToInt32(xAxisScaleMaxList[0].InnerText.Trim());
+                    chartData1.XAxisScaleBaseTic = Convert.ToInt32(xAxisScaleBaseTicList[0].InnerText.Trim());
+                    chartData1.XAxisType = Convert.ToInt32(xAxisTypeList[0].InnerText.Trim());
+                    chartData1.XAxisMajorGridIsVisible = Convert.ToInt32(xAxisMajorGridIsVisibleList[0].InnerText.Trim());
+                    chartData1.YAxisMajorGridIsVisible = Convert.ToInt32(yAxisMajorGridIsVisibleList[0].InnerText.Trim());
 
-                    chartData1.BarFillColor1 = Convert.ToInt32(elemList12[0].InnerText.Trim());
-                    chartData1.BarFillColor2 = Convert.ToInt32(elemList13[0].InnerText.Trim());
-                    chartData1.BarFillColor3 = Convert.ToInt32(elemList14[0].InnerText.Trim());
-                    chartData1.BarFillType = Convert.ToInt32(elemList16[0].InnerText.Trim());
-                    chartData1.Bar1Label = elemList17[0].InnerText.Trim();
+                    chartData1.BarFillColor1 = Convert.ToInt32(barFillColor1List[0].InnerText.Trim());
+                    chartData1.BarFillColor2 = Convert.ToInt32(barFillColor2List[0].InnerText.Trim());
+                    chartData1.BarFillColor3 = Convert.ToInt32(barFillColor3List[0].InnerText.Trim());
+                    chartData1.BarFillType = Convert.ToInt32(barFillTypeList[0].InnerText.Trim());
+                    chartData1.Bar1Label = bar1LabelList[0].InnerText.Trim();
 
-                    chartData1.Bar2Label = elemListB21[0].InnerText.Trim();
-                    chartData1.Bar3Label = elemListB31[0].InnerText.Trim();
-                    chartData1.Bar4Label = elemListB41[0].InnerText.Trim();
-                    chartData1.Bar5Label = elemListB51[0].InnerText.Trim();
-                    chartData1.Bar6Label = elemListB61[0].InnerText.Trim();
+                    chartData1.Bar2Label = bar2LabelList[0].InnerText.Trim();
+                    chartData1.Bar3Label = bar3LabelList[0].InnerText.Trim();
+                    chartData1.Bar4Label = bar4LabelList[0].InnerText.Trim();
+                    chartData1.Bar5Label = bar5LabelList[0].InnerText.Trim();
+                    chartData1.Bar6Label = bar6LabelList[0].InnerText.Trim();
 
-                    chartData1.PCShowTotal = Convert.ToInt32(elemList23[0].InnerText.Trim());
-                    chartData1.PIBorderColor = Convert.ToInt32(elemList24[0].InnerText.Trim());
-                    chartData1.PIBorderWidth = Convert.ToInt32(elemList25[0].InnerText.Trim());
-                    chartData1.PIDisplacement = Convert.ToInt32(elemList26[0].InnerText.Trim());
-                    chartData1.PIFillBrush = Convert.ToInt32(elemList27[0].InnerText.Trim());
-                    chartData1.PIFillColor = Convert.ToInt32(elemList28[0].InnerText.Trim());
-                    chartData1.PIFillType = Convert.ToInt32(elemList30[0].InnerText.Trim());
-                    chartData1.PIFontSize = Convert.ToInt32(elemList31[0].InnerText.Trim());
-                    chartData1.PIIsBorderVisible = Convert.ToInt32(elemList32[0].InnerText.Trim());
-                    chartData1.PIisVisible = Convert.ToInt32(elemList33[0].InnerText.Trim());
-                    chartData1.PILabelType = Convert.ToInt32(elemList34[0].InnerText.Trim());
-                    chartData1.PIPercentDecimalDigits = Convert.ToInt32(elemList35[0].InnerText.Trim());
-                    chartData1.PIValueDecimalDigits = Convert.ToInt32(elemList37[0].InnerText.Trim());
+                    chartData1.PCShowTotal = Convert.ToInt32(pcShowTotalList[0].InnerText.Trim());
+                    chartData1.PIBorderColor = Convert.ToInt32(piBorderColorList[0].InnerText.Trim());
+                    chartData1.PIBorderWidth = Convert.ToInt32(piBorderWidthList[0].InnerText.Trim());
+                    chartData1.PIDisplacement = Convert.ToInt32(piDisplacementList[0].InnerText.Trim());
+                    chartData1.PIFillBrush = Convert.ToInt32(piFillBrushList[0].InnerText.Trim());
+                    chartData1.PIFillColor = Convert.ToInt32(piFillColorList[0].InnerText.Trim());
+                    chartData1.PIFillType = Convert.ToInt32(piFillTypeList[0].InnerText.Trim());
+                    chartData1.PIFontSize = Convert.ToInt32(piFontSizeList[0].InnerText.Trim());
+                    chartData1.PIIsBorderVisible = Convert.ToInt32(piIsBorderVisibleList[0].InnerText.Trim());
+                    chartData1.PIisVisible = Convert.ToInt32(piIsVisibleList[0].InnerText.Trim());
+                    chartData1.PILabelType = Convert.ToInt32(piLabelTypeList[0].InnerText.Trim());
+                    chartData1.PIPercentDecimalDigits = Convert.ToInt32(piPercentDecimalDigitsList[0].InnerText.Trim());
+                    chartData1.PIValueDecimalDigits = Convert.ToInt32(piValueDecimalDigitsList[0].InnerText.Trim());
   
                 }
 
