@@ -178,7 +178,7 @@ namespace Chartz
                     chartData1.PIFillType = Convert.ToInt32(piFillTypeList[0].InnerText.Trim());
                     chartData1.PIFontSize = Convert.ToInt32(piFontSizeList[0].InnerText.Trim());
                     chartData1.PIIsBorderVisible = Convert.ToInt32(piIsBorderVisibleList[0].InnerText.Trim());
-                    chartData1.PIisVisible = Convert.ToInt32(piIsVisibleList[0].InnerText.Trim());
+                    chartData1.PIIsVisible = Convert.ToInt32(piIsVisibleList[0].InnerText.Trim());
                     chartData1.PILabelType = Convert.ToInt32(piLabelTypeList[0].InnerText.Trim());
                     chartData1.PIPercentDecimalDigits = Convert.ToInt32(piPercentDecimalDigitsList[0].InnerText.Trim());
                     chartData1.PIValueDecimalDigits = Convert.ToInt32(piValueDecimalDigitsList[0].InnerText.Trim());

@@ -38,7 +38,7 @@ namespace Chartz
         public int PIFillType;
         public int PIFontSize;
         public int PIIsBorderVisible;
-        public int PIisVisible;
+        public int PIIsVisible;
         public int PILabelType;
         public int PIPercentDecimalDigits;
         public int PIValueDecimalDigits;
