@@ -114,7 +114,6 @@ namespace Chartz
                     XmlNodeList barFillColor1List = xmlDoc.GetElementsByTagName("barfillcolor1");
                     XmlNodeList barFillColor2List = xmlDoc.GetElementsByTagName("barfillcolor2");
                     XmlNodeList barFillColor3List = xmlDoc.GetElementsByTagName("barfillcolor3");
-                    XmlNodeList barFillColor4List = xmlDoc.GetElementsByTagName("barfillcolor4");
                     XmlNodeList barFillTypeList = xmlDoc.GetElementsByTagName("barfilltype");
                     XmlNodeList bar1LabelList = xmlDoc.GetElementsByTagName("bar1label");
 
